@@ -18,10 +18,10 @@ public class MainMenuButton : MonoBehaviour
 
     public void SwitchPanel(int newPanel)
     {
-        // Enabled before disabling currentPanel, so choosing the panel already open leaves it
-        // hidden.
-        panels[newPanel].SetActive(true);
+        // The open panel is hidden before the chosen one is shown, so choosing the panel already
+        // open keeps it shown.
         panels[currentPanel].SetActive(false);
+        panels[newPanel].SetActive(true);
         currentPanel = newPanel;
     }
 }
