@@ -93,11 +93,15 @@ namespace Example
             Input.SetButton(button, false);
         }
 
+        /// <summary>
+        /// A key down for one frame and up for the next.
+        /// </summary>
         public static void Press(KeyCode key)
         {
             Input.SetKey(key, true);
             Frames(1);
             Input.SetKey(key, false);
+            Frames(1);
         }
 
         public static void Axis(string axis, float value, int frames)

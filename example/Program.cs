@@ -11,6 +11,7 @@ namespace Example
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>
         {
             ["menu"] = () => MenuScene.Build().Play(),
+            ["ball"] = () => BallScene.Build().Play(),
         };
 
         public static int Main(string[] args)
