@@ -12,6 +12,7 @@ namespace Example
         {
             ["menu"] = () => MenuScene.Build().Play(),
             ["ball"] = () => BallScene.Build().Play(),
+            ["fps"] = () => FpsScene.Build().Play(),
         };
 
         public static int Main(string[] args)

@@ -22,9 +22,8 @@ public class KeyGathering : MonoBehaviour
             for (int i = 0; i < keyHolder.transform.childCount; i++)
             {
                 Transform child = keyHolder.transform.GetChild(i);
-                // Integer division truncates here. For example, 5 keys gives 12/5 = 2, so the keys
-                // are spaced 60 degrees apart and do not fill the circle.
-                float splitMod = 12 / keyHolder.transform.childCount;
+                // Divided as floats, as Gauntlet does, so any number of keys fills the circle.
+                float splitMod = 12f / keyHolder.transform.childCount;
                 
                 // The term i*splitMod*pi/6 works in twelfths of a circle. With 4 keys that gives
                 // 0, 90, 180 and 270 degrees.
