@@ -254,7 +254,7 @@ namespace Example
             Host.Frames(30);
             ShowShards("Fire1 at the wall");
             Host.Axis("Horizontal", -1, 20);
-            AimAt(turret.transform.position);
+            Host.AimAt(rig.thisCamera, turret.transform.position);
             for (int i = 0; i < 3; i++)
             {
                 Host.Hold("Fire1", 1);
@@ -267,16 +267,6 @@ namespace Example
             ShowShards("hold Fire2");
             Host.Hold("Fire2", 140);
             ShowShards("hold Fire2 longer");
-        }
-
-        /// <summary>
-        /// Moves the mouse over a world point, for the unturned, untilted camera the play keeps.
-        /// </summary>
-        public void AimAt(Vector3 point)
-        {
-            Vector3 d = point - rig.thisCamera.transform.position;
-            float tan = Mathf.Sin(rig.thisCamera.fieldOfView / 2 / Mathf.Rad2Deg) / Mathf.Cos(rig.thisCamera.fieldOfView / 2 / Mathf.Rad2Deg);
-            Input.mousePosition = new Vector3(Camera.width / 2 * (1 + d.x / d.z / tan * Camera.height / Camera.width), Camera.height / 2 * (1 + d.y / d.z / tan));
         }
 
         void ShowWalk(string step)

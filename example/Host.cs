@@ -111,6 +111,16 @@ namespace Example
             Input.SetAxis(axis, 0);
         }
 
+        /// <summary>
+        /// Moves the mouse over a world point, for a camera that looks along +z.
+        /// </summary>
+        public static void AimAt(Camera camera, Vector3 point)
+        {
+            Vector3 d = point - camera.transform.position;
+            float tan = Mathf.Sin(camera.fieldOfView / 2 / Mathf.Rad2Deg) / Mathf.Cos(camera.fieldOfView / 2 / Mathf.Rad2Deg);
+            Input.mousePosition = new Vector3(Camera.width / 2 * (1 + d.x / d.z / tan * Camera.height / Camera.width), Camera.height / 2 * (1 + d.y / d.z / tan));
+        }
+
         public static string Scene()
         {
             return SceneManager.loadedIndex < 0 ? "none" : SceneManager.loadedIndex.ToString();

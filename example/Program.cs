@@ -13,6 +13,7 @@ namespace Example
             ["menu"] = () => MenuScene.Build().Play(),
             ["ball"] = () => BallScene.Build().Play(),
             ["fps"] = () => FpsScene.Build().Play(),
+            ["charge"] = () => ChargeScene.Build().Play(),
         };
 
         public static int Main(string[] args)
