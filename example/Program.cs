@@ -14,6 +14,7 @@ namespace Example
             ["ball"] = () => BallScene.Build().Play(),
             ["fps"] = () => FpsScene.Build().Play(),
             ["charge"] = () => ChargeScene.Build().Play(),
+            ["orbit"] = () => OrbitScene.Build().Play(),
         };
 
         public static int Main(string[] args)

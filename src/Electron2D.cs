@@ -58,7 +58,7 @@ public class Electron2D : MonoBehaviour
         rotateSpeed = rotateBase * (2f/(orbitalTracker + 1f));
         playerSpinner.Rotate(0, 0, rotateSpeed * Time.deltaTime);
 
-        // shiftCost is only compared against energy here and never subtracted.
+        // A click needs shiftCost in energy; SwitchOrbital takes it when the ring changes.
         if (Input.GetButtonDown("Fire1") && shiftCost <= energy)
         {
             SwitchOrbital(1);
@@ -143,6 +143,7 @@ public class Electron2D : MonoBehaviour
             orbitalTracker += change;
             targetRadius = orbitalRadii[orbitalTracker];
             isLerping = true;
+            energy -= shiftCost;
         }
         if (change < 0 && orbitalTracker != 0)
         {
@@ -150,6 +151,7 @@ public class Electron2D : MonoBehaviour
             orbitalTracker += change;
             targetRadius = orbitalRadii[orbitalTracker];
             isLerping = true;
+            energy -= shiftCost;
         }
     }
 
@@ -188,8 +190,8 @@ public class Electron2D : MonoBehaviour
 
             if (ep.affectsEnergy)
             {
-                // Unlike the enemy branch, this does not add to displayedEnergy.
                 energy += ep.energyChange;
+                displayedEnergy += ep.energyChange;
             }
             if (ep.affectsHealth)
             {
