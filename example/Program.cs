@@ -15,6 +15,7 @@ namespace Example
             ["fps"] = () => FpsScene.Build().Play(),
             ["charge"] = () => ChargeScene.Build().Play(),
             ["orbit"] = () => OrbitScene.Build().Play(),
+            ["portal"] = () => PortalScene.Build().Play(),
         };
 
         public static int Main(string[] args)

@@ -53,8 +53,6 @@ public class PortalPlayer : MonoBehaviour
             portals.Remove(portals[0]);
 
             
-            // Clicking with no portals at all leaves one entry, and portals[1] below goes out of
-            // range.
             GameObject newPortal = Instantiate(portalPrefab);
             newPortal.transform.parent = null;
             newPortal.transform.position = viewCam.ScreenToWorldPoint(Input.mousePosition);
@@ -81,12 +79,16 @@ public class PortalPlayer : MonoBehaviour
 
 
             portals.Add(newPortal.GetComponent<Portal>());
-            portals[0].exitGO = portals[1].gameObject;
-            portals[1].exitGO = portals[0].gameObject;
-            portals[0].exitPortal = portals[1];
-            portals[1].exitPortal = portals[0];
-            portals[0].player = playerRef;
-            portals[1].player = playerRef;
+            // The first portal waits for the second before the two are paired.
+            if (portals.Count == 2)
+            {
+                portals[0].exitGO = portals[1].gameObject;
+                portals[1].exitGO = portals[0].gameObject;
+                portals[0].exitPortal = portals[1];
+                portals[1].exitPortal = portals[0];
+                portals[0].player = playerRef;
+                portals[1].player = playerRef;
+            }
         }
     }
 
