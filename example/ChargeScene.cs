@@ -110,7 +110,7 @@ namespace Example
         void Show(string step)
         {
             string enemies = string.Join("; ", new ColorEnemy[] { red, green, blue }.Select(e => e == null ? "gone"
-                : e.gameObject.name + " at " + e.transform.position + " status " + Host.F(e.statusPercent) + " scale " + Host.F(e.transform.localScale.x) + " speed " + Host.F(e.thisAgent.speed)));
+                : e.name + " at " + e.transform.position + " status " + Host.F(e.statusPercent) + " scale " + Host.F(e.transform.localScale.x) + " speed " + Host.F(e.thisAgent.speed)));
             LineRenderer beam = gun.lineRays[gun.barrelSelected];
             Host.Print(step, "barrel " + gun.barrelSelected + " drum " + Host.F(gun.barrelHolder.localEulerAngles.z) + " beam " + (beam.enabled ? "from " + beam.GetPosition(0) + " to " + beam.GetPosition(1) : "off")
                 + "; " + enemies + "; player at " + player.transform.position + " health " + player.playerHealth + "; scene loaded " + Host.Scene());

@@ -16,6 +16,8 @@ namespace Example
             ["charge"] = () => ChargeScene.Build().Play(),
             ["orbit"] = () => OrbitScene.Build().Play(),
             ["portal"] = () => PortalScene.Build().Play(),
+            ["guess"] = () => GuessScene.Build().Play(),
+            ["nucleus"] = () => NucleusScene.Build().Play(),
         };
 
         public static int Main(string[] args)
