@@ -8,35 +8,10 @@ using UnityEngine.AI;
 
 namespace UnityEngine
 {
-    public enum KeyCode
-    {
-        Space,
-        Q,
-        E,
-        Escape,
-        Return
-    }
-
-    public enum CursorLockMode
-    {
-        None,
-        Locked,
-        Confined
-    }
-
-    public enum ForceMode
-    {
-        Force,
-        Acceleration,
-        Impulse,
-        VelocityChange
-    }
-
-    public enum ForceMode2D
-    {
-        Force,
-        Impulse
-    }
+    public enum KeyCode { Space, Q, E, Escape, Return }
+    public enum CursorLockMode { None, Locked, Confined }
+    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode2D { Force, Impulse }
 
     public static class Time
     {
@@ -53,21 +28,12 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message)
-        {
-            Console.WriteLine(message);
-        }
-
-        public static void Log(object message, Object context)
-        {
-            Console.WriteLine(message);
-        }
+        public static void Log(object message) => Console.WriteLine(message);
+        public static void Log(object message, Object context) => Console.WriteLine(message);
     }
 
-    /// <summary>
-    /// Input as the host sets it each frame; Down and Up are true only in the frame the state
-    /// changed.
-    /// </summary>
+    // Input as the host sets it each frame; Down and Up are true only in the frame the state
+    // changed.
     public static class Input
     {
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
@@ -81,28 +47,16 @@ namespace UnityEngine
         public static bool GetButtonDown(string buttonName) => held.Contains(buttonName) && !heldBefore.Contains(buttonName);
         public static bool GetButtonUp(string buttonName) => !held.Contains(buttonName) && heldBefore.Contains(buttonName);
         public static bool GetKeyDown(KeyCode key) => GetButtonDown("key " + key);
-
-        public static void SetAxis(string axisName, float value)
-        {
-            axes[axisName] = value;
-        }
-
+        public static void SetAxis(string axisName, float value) => axes[axisName] = value;
         public static void SetButton(string buttonName, bool down)
         {
+            held.Remove(buttonName);
             if (down)
             {
                 held.Add(buttonName);
             }
-            else
-            {
-                held.Remove(buttonName);
-            }
         }
-
-        public static void SetKey(KeyCode key, bool down)
-        {
-            SetButton("key " + key, down);
-        }
+        public static void SetKey(KeyCode key, bool down) => SetButton("key " + key, down);
 
         internal static void EndFrame()
         {
@@ -119,9 +73,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// The host's side of the stand-in: it clears the scene, runs frames and reports contacts.
-    /// </summary>
+    // The host's side of the stand-in: it clears the scene, runs frames and reports contacts.
     public static class EngineLoop
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
@@ -138,18 +90,11 @@ namespace UnityEngine
             Random.InitState(seed);
         }
 
-        /// <summary>
-        /// A prefab is an asset: it and its children are never run.
-        /// </summary>
-        public static GameObject Prefab(string name)
-        {
-            return new GameObject(name) { isPrefab = true };
-        }
+        // A prefab is an asset: it and its children are never run.
+        public static GameObject Prefab(string name) => new GameObject(name) { isPrefab = true };
 
-        /// <summary>
-        /// One frame: Start, FixedUpdate, rigidbody and agent moves, Update, LateUpdate, coroutines,
-        /// then the due Destroys. Objects made during the frame start in the next one.
-        /// </summary>
+        // One frame: Start, FixedUpdate, rigidbody and agent moves, Update, LateUpdate, coroutines,
+        // then the due Destroys. Objects made during the frame start in the next one.
         public static void Step()
         {
             var scene = objects.FindAll(Live);
@@ -158,13 +103,10 @@ namespace UnityEngine
             {
                 behaviours.AddRange(go.components.FindAll(c => c is MonoBehaviour).ConvertAll(c => (MonoBehaviour)c));
             }
-            foreach (MonoBehaviour b in behaviours)
+            foreach (MonoBehaviour b in behaviours.FindAll(b => Runs(b) && !b.started))
             {
-                if (Runs(b) && !b.started)
-                {
-                    b.started = true;
-                    Call(b, "Start", null, null);
-                }
+                b.started = true;
+                Call(b, "Start", null, null);
             }
             CallAll(behaviours, "FixedUpdate");
             foreach (GameObject go in scene)
@@ -195,10 +137,8 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        /// <summary>
-        /// Reports that two objects touched: OnTriggerEnter where either collider is a trigger, else
-        /// OnCollisionEnter (the 2D forms for 2D colliders), to every behaviour on both objects.
-        /// </summary>
+        // Reports that two objects touched: OnTriggerEnter where either collider is a trigger, else
+        // OnCollisionEnter (the 2D forms for 2D colliders), to every behaviour on both objects.
         public static void Touch(GameObject a, GameObject b)
         {
             if (Live(a) && Live(b))
@@ -226,10 +166,7 @@ namespace UnityEngine
             }
         }
 
-        static bool IsTrigger(GameObject go, bool flat)
-        {
-            return flat ? go.GetComponent<Collider2D>()?.isTrigger ?? false : go.GetComponent<Collider>()?.isTrigger ?? false;
-        }
+        static bool IsTrigger(GameObject go, bool flat) => flat ? go.GetComponent<Collider2D>()?.isTrigger ?? false : go.GetComponent<Collider>()?.isTrigger ?? false;
 
         internal static bool Live(GameObject go)
         {
@@ -241,15 +178,8 @@ namespace UnityEngine
             return !go.destroyed && !root.gameObject.isPrefab && go.activeInHierarchy;
         }
 
-        internal static void Destroy(Object obj, float t)
-        {
-            destroys.Add((obj, Time.time + t));
-        }
-
-        static bool Runs(MonoBehaviour b)
-        {
-            return b.enabled && !b.destroyed && Live(b.gameObject);
-        }
+        internal static void Destroy(Object obj, float t) => destroys.Add((obj, Time.time + t));
+        static bool Runs(MonoBehaviour b) => b.enabled && !b.destroyed && Live(b.gameObject);
 
         static void CallAll(List<MonoBehaviour> behaviours, string name)
         {
@@ -306,19 +236,11 @@ namespace UnityEngine
 
         static void Kill(Object obj)
         {
-            if (obj.destroyed)
-            {
-                return;
-            }
-            if (obj is GameObject go)
+            // src/ only destroys game objects.
+            if (obj is GameObject go && !go.destroyed)
             {
                 go.transform.Attach(null);
                 MarkDestroyed(go);
-            }
-            else if (obj is Component c)
-            {
-                c.destroyed = true;
-                c.gameObject.components.Remove(c);
             }
         }
 
@@ -342,14 +264,9 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        /// <summary>
-        /// There are no scene files: the index loaded last is kept for the host to read.
-        /// </summary>
+        // There are no scene files: the index loaded last is kept for the host to read.
         public static int loadedIndex { get; internal set; } = -1;
 
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            loadedIndex = sceneBuildIndex;
-        }
+        public static void LoadScene(int sceneBuildIndex) => loadedIndex = sceneBuildIndex;
     }
 }

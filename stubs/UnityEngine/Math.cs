@@ -6,34 +6,18 @@ namespace UnityEngine
 {
     public struct Vector3
     {
-        public float x;
-        public float y;
-        public float z;
+        public float x, y, z;
 
-        public Vector3(float x, float y, float z)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-        }
+        public Vector3(float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
 
-        public Vector3(float x, float y) : this(x, y, 0)
-        {
-        }
+        public Vector3(float x, float y) : this(x, y, 0) { }
 
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 up => new Vector3(0, 1, 0);
         public static Vector3 forward => new Vector3(0, 0, 1);
         public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
 
-        public Vector3 normalized
-        {
-            get
-            {
-                float m = magnitude;
-                return m > 1e-5f ? this * (1 / m) : zero;
-            }
-        }
+        public Vector3 normalized => magnitude > 1e-5f ? this * (1 / magnitude) : zero;
 
         public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
         {
@@ -46,11 +30,7 @@ namespace UnityEngine
             return result;
         }
 
-        internal static float Dot(Vector3 a, Vector3 b)
-        {
-            return a.x * b.x + a.y * b.y + a.z * b.z;
-        }
-
+        internal static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
@@ -58,47 +38,23 @@ namespace UnityEngine
         public static Vector3 operator *(float d, Vector3 a) => a * d;
         public static bool operator ==(Vector3 a, Vector3 b) => (a - b).magnitude < 1e-5f;
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-
-        public override bool Equals(object other)
-        {
-            return other is Vector3 v && v == this;
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(x, y, z);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
-        }
+        public override bool Equals(object other) => other is Vector3 v && v == this;
+        public override int GetHashCode() => HashCode.Combine(x, y, z);
+        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
     }
 
     public struct Vector2
     {
-        public float x;
-        public float y;
+        public float x, y;
 
-        public Vector2(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-        }
+        public Vector2(float x, float y) => (this.x, this.y) = (x, y);
 
         public static Vector2 zero => new Vector2(0, 0);
         public static Vector2 up => new Vector2(0, 1);
         public static Vector2 down => new Vector2(0, -1);
         public float magnitude => MathF.Sqrt(x * x + y * y);
 
-        public Vector2 normalized
-        {
-            get
-            {
-                float m = magnitude;
-                return m > 1e-5f ? this * (1 / m) : zero;
-            }
-        }
+        public Vector2 normalized => magnitude > 1e-5f ? this * (1 / magnitude) : zero;
 
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
         public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
@@ -106,21 +62,9 @@ namespace UnityEngine
         public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-
-        public override bool Equals(object other)
-        {
-            return other is Vector2 v && v == this;
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(x, y);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
-        }
+        public override bool Equals(object other) => other is Vector2 v && v == this;
+        public override int GetHashCode() => HashCode.Combine(x, y);
+        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
     }
 
     public static class Mathf
@@ -136,10 +80,8 @@ namespace UnityEngine
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp(t, 0, 1);
 
-        /// <summary>
-        /// A critically damped spring with omega = 2 / smoothTime, solved exactly over one frame,
-        /// so the target is reached in about smoothTime.
-        /// </summary>
+        // A critically damped spring with omega = 2 / smoothTime, solved exactly over one frame,
+        // so the target is reached in about smoothTime.
         public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
         {
             float omega = 2f / MathF.Max(0.0001f, smoothTime);
@@ -151,9 +93,7 @@ namespace UnityEngine
             return target + (offset + k * dt) * decay;
         }
 
-        /// <summary>
-        /// SmoothDamp toward the target angle the shortest way round.
-        /// </summary>
+        // SmoothDamp toward the target angle the shortest way round.
         public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime)
         {
             float delta = ((target - current) % 360 + 540) % 360 - 180;
@@ -165,24 +105,10 @@ namespace UnityEngine
     {
         static System.Random generator = new System.Random(0);
 
-        /// <summary>
-        /// The host seeds the generator so runs repeat.
-        /// </summary>
-        public static void InitState(int seed)
-        {
-            generator = new System.Random(seed);
-        }
-
+        // The host seeds the generator so runs repeat.
+        public static void InitState(int seed) => generator = new System.Random(seed);
         public static float value => generator.Next(0, 16777217) / 16777216f;
-
-        public static int Range(int minInclusive, int maxExclusive)
-        {
-            return maxExclusive > minInclusive ? generator.Next(minInclusive, maxExclusive) : minInclusive;
-        }
-
-        public static float Range(float minInclusive, float maxInclusive)
-        {
-            return minInclusive + (maxInclusive - minInclusive) * value;
-        }
+        public static int Range(int minInclusive, int maxExclusive) => maxExclusive > minInclusive ? generator.Next(minInclusive, maxExclusive) : minInclusive;
+        public static float Range(float minInclusive, float maxInclusive) => minInclusive + (maxInclusive - minInclusive) * value;
     }
 }

@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -11,10 +12,7 @@ namespace UnityEngine
         public virtual string name { get; set; }
         internal bool destroyed;
 
-        public override string ToString()
-        {
-            return name;
-        }
+        public override string ToString() => name;
 
         // A destroyed object compares equal to null, as in the engine.
         public static bool operator ==(Object a, Object b)
@@ -24,54 +22,29 @@ namespace UnityEngine
             return aGone || bGone ? aGone && bGone : ReferenceEquals(a, b);
         }
 
-        public static bool operator !=(Object a, Object b)
-        {
-            return !(a == b);
-        }
+        public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public override bool Equals(object other)
-        {
-            return ReferenceEquals(this, other);
-        }
+        public override bool Equals(object other) => ReferenceEquals(this, other);
+        public override int GetHashCode() => base.GetHashCode();
 
-        public override int GetHashCode()
-        {
-            return base.GetHashCode();
-        }
+        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return Instantiate(original, null);
-        }
-
-        /// <summary>
-        /// Copies the object with its children and components; references inside the copied
-        /// hierarchy point at the copies.
-        /// </summary>
+        // Copies the object with its children and components; references inside the copied
+        // hierarchy point at the copies.
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
             var map = new Dictionary<Object, Object>();
             source.CopyTree(map, parent, source.name + "(Clone)");
-            foreach (KeyValuePair<Object, Object> pair in map)
+            foreach (Component from in map.Keys.OfType<Component>())
             {
-                if (pair.Key is Component from)
-                {
-                    Component.CopyFields(from, (Component)pair.Value, map);
-                }
+                Component.CopyFields(from, (Component)map[from], map);
             }
             return (T)map[original];
         }
 
-        public static void Destroy(Object obj)
-        {
-            EngineLoop.Destroy(obj, 0);
-        }
-
-        public static void Destroy(Object obj, float t)
-        {
-            EngineLoop.Destroy(obj, t);
-        }
+        public static void Destroy(Object obj) => EngineLoop.Destroy(obj, 0);
+        public static void Destroy(Object obj, float t) => EngineLoop.Destroy(obj, t);
     }
 
     public sealed class GameObject : Object
@@ -92,41 +65,14 @@ namespace UnityEngine
 
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
+        public void SetActive(bool value) => active = value;
+        public bool CompareTag(string tag) => this.tag == tag;
 
-        public void SetActive(bool value)
-        {
-            active = value;
-        }
+        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
-        }
-
-        public T GetComponent<T>()
-        {
-            foreach (Component c in components)
-            {
-                if (c is T found)
-                {
-                    return found;
-                }
-            }
-            return default;
-        }
-
-        public T AddComponent<T>() where T : Component
-        {
-            return (T)AddComponent(typeof(T));
-        }
-
-        /// <summary>
-        /// Active objects with the tag, prefabs left out.
-        /// </summary>
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return EngineLoop.objects.FindAll(go => go.CompareTag(tag) && EngineLoop.Live(go)).ToArray();
-        }
+        // Active objects with the tag, prefabs left out.
+        public static GameObject[] FindGameObjectsWithTag(string tag) => EngineLoop.objects.FindAll(go => go.CompareTag(tag) && EngineLoop.Live(go)).ToArray();
 
         internal Component AddComponent(Type type)
         {
@@ -136,15 +82,11 @@ namespace UnityEngine
             // Public lists and arrays start empty, not null, as the engine's serializer leaves them.
             foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
-                if (f.GetValue(c) != null)
-                {
-                    continue;
-                }
-                if (f.FieldType.IsArray)
+                if (f.GetValue(c) is null && f.FieldType.IsArray)
                 {
                     f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
                 }
-                else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+                else if (f.GetValue(c) is null && f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
                 {
                     f.SetValue(c, Activator.CreateInstance(f.FieldType));
                 }
@@ -161,12 +103,9 @@ namespace UnityEngine
             copy.transform.localRotation = transform.localRotation;
             copy.transform.localScale = transform.localScale;
             copy.transform.Attach(parent);
-            foreach (Component c in components)
+            foreach (Component c in components.FindAll(c => !(c is Transform)))
             {
-                if (!(c is Transform))
-                {
-                    map[c] = copy.AddComponent(c.GetType());
-                }
+                map[c] = copy.AddComponent(c.GetType());
             }
             foreach (Transform child in transform.children)
             {
@@ -182,15 +121,8 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
 
-        public T GetComponent<T>()
-        {
-            return gameObject.GetComponent<T>();
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return gameObject.CompareTag(tag);
-        }
+        public T GetComponent<T>() => gameObject.GetComponent<T>();
+        public bool CompareTag(string tag) => gameObject.CompareTag(tag);
 
         internal static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
@@ -249,9 +181,7 @@ namespace UnityEngine
         internal bool started;
         internal readonly List<IEnumerator> coroutines = new List<IEnumerator>();
 
-        /// <summary>
-        /// Runs the routine to its first yield now; the frame loop resumes it once a frame.
-        /// </summary>
+        // Runs the routine to its first yield now; the frame loop resumes it once a frame.
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine.MoveNext())
@@ -262,20 +192,12 @@ namespace UnityEngine
         }
     }
 
-    public sealed class Coroutine
-    {
-    }
+    public sealed class Coroutine { }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public class HeaderAttribute : Attribute
     {
-        public HeaderAttribute(string header)
-        {
-        }
+        public HeaderAttribute(string header) { }
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public class SpaceAttribute : Attribute
-    {
-    }
+    public class SpaceAttribute : Attribute { }
 }

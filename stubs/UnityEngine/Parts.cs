@@ -4,22 +4,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>
-    /// Keeps its bools only; the host plays the clips' events.
-    /// </summary>
+    // Keeps its bools only; the host plays the clips' events.
     public class Animator : Behaviour
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
-        public void SetBool(string name, bool value)
-        {
-            bools[name] = value;
-        }
-
-        public bool GetBool(string name)
-        {
-            return bools.TryGetValue(name, out bool value) && value;
-        }
+        public void SetBool(string name, bool value) => bools[name] = value;
+        public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
     }
 
     public class LineRenderer : Component
@@ -29,23 +20,14 @@ namespace UnityEngine
         public float endWidth;
         readonly Vector3[] positions = new Vector3[2];
 
-        public void SetPosition(int index, Vector3 position)
-        {
-            positions[index] = position;
-        }
-
-        public Vector3 GetPosition(int index)
-        {
-            return positions[index];
-        }
+        public void SetPosition(int index, Vector3 position) => positions[index] = position;
+        public Vector3 GetPosition(int index) => positions[index];
     }
 }
 
 namespace UnityEngine.AI
 {
-    /// <summary>
-    /// Moves straight toward its destination at its speed.
-    /// </summary>
+    // Moves straight toward its destination at its speed.
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;

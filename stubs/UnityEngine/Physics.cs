@@ -20,20 +20,14 @@ namespace UnityEngine
     {
         public Collider collider;
         public Vector3 point;
-        public float distance;
     }
 
     public static class Physics
     {
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
-        {
-            return Raycast(new Ray(origin, direction), out hitInfo);
-        }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) => Raycast(new Ray(origin, direction), out hitInfo);
 
-        /// <summary>
-        /// Each enabled collider on an active object is a sphere of its radius; the nearest hit
-        /// wins, and a collider holding the origin is not hit.
-        /// </summary>
+        // Each enabled collider on an active object is a sphere of its radius; the nearest hit
+        // wins, and a collider holding the origin is not hit.
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
         {
             hitInfo = default;
@@ -41,15 +35,11 @@ namespace UnityEngine
             foreach (GameObject go in EngineLoop.objects)
             {
                 var collider = go.GetComponent<Collider>();
-                if (collider is null || !collider.enabled || !EngineLoop.Live(go))
-                {
-                    continue;
-                }
                 Vector3 toCenter = go.transform.position - ray.origin;
-                float r = collider.radius;
+                float r = collider?.radius ?? 0;
                 float along = Vector3.Dot(toCenter, ray.direction);
                 float miss = Vector3.Dot(toCenter, toCenter) - along * along;
-                if (toCenter.magnitude <= r || along < 0 || miss > r * r)
+                if (collider is null || !collider.enabled || !EngineLoop.Live(go) || toCenter.magnitude <= r || along < 0 || miss > r * r)
                 {
                     continue;
                 }
@@ -58,7 +48,7 @@ namespace UnityEngine
                 {
                     maxDistance = distance;
                     found = true;
-                    hitInfo = new RaycastHit { collider = collider, point = ray.origin + ray.direction * distance, distance = distance };
+                    hitInfo = new RaycastHit { collider = collider, point = ray.origin + ray.direction * distance };
                 }
             }
             return found;
@@ -74,10 +64,7 @@ namespace UnityEngine
 
     public class CharacterController : Collider
     {
-        public void Move(Vector3 motion)
-        {
-            transform.position += motion;
-        }
+        public void Move(Vector3 motion) => transform.position += motion;
     }
 
     public class Collider2D : Component
@@ -88,10 +75,7 @@ namespace UnityEngine
 
     public class Collision
     {
-        internal Collision(GameObject other)
-        {
-            gameObject = other;
-        }
+        internal Collision(GameObject other) => gameObject = other;
 
         public GameObject gameObject { get; }
         public Transform transform => gameObject.transform;
@@ -99,53 +83,32 @@ namespace UnityEngine
 
     public class Collision2D
     {
-        internal Collision2D(GameObject other)
-        {
-            gameObject = other;
-        }
+        internal Collision2D(GameObject other) => gameObject = other;
 
         public GameObject gameObject { get; }
         public Transform transform => gameObject.transform;
     }
 
-    /// <summary>
-    /// Mass 1 and no gravity: forces only change the velocity.
-    /// </summary>
+    // Mass 1 and no gravity: forces only change the velocity.
     public class Rigidbody : Component
     {
         public Vector3 velocity;
         public Vector3 angularVelocity;
 
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            velocity += mode == ForceMode.Force || mode == ForceMode.Acceleration ? force * Time.fixedDeltaTime : force;
-        }
+        public void AddForce(Vector3 force, ForceMode mode) => velocity += mode == ForceMode.Force || mode == ForceMode.Acceleration ? force * Time.fixedDeltaTime : force;
     }
 
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
 
-        public void AddForce(Vector2 force)
-        {
-            AddForce(force, ForceMode2D.Force);
-        }
-
-        public void AddForce(Vector2 force, ForceMode2D mode)
-        {
-            velocity = (Vector3)velocity + (mode == ForceMode2D.Force ? force * Time.fixedDeltaTime : force);
-        }
-
-        public void AddRelativeForce(Vector2 force, ForceMode2D mode)
-        {
-            AddForce(transform.TransformDirection(force), mode);
-        }
+        public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
+        public void AddForce(Vector2 force, ForceMode2D mode) => velocity = (Vector3)velocity + (mode == ForceMode2D.Force ? force * Time.fixedDeltaTime : force);
+        public void AddRelativeForce(Vector2 force, ForceMode2D mode) => AddForce(transform.TransformDirection(force), mode);
     }
 
-    /// <summary>
-    /// A screen of 800 x 600: perspective rays for ScreenPointToRay, an orthographic view for
-    /// ScreenToWorldPoint.
-    /// </summary>
+    // A screen of 800 x 600: perspective rays for ScreenPointToRay, an orthographic view for
+    // ScreenToWorldPoint.
     public class Camera : Behaviour
     {
         public const float width = 800;

@@ -7,11 +7,7 @@ using N = System.Numerics.Vector3;
 
 namespace UnityEngine
 {
-    public enum Space
-    {
-        World,
-        Self
-    }
+    public enum Space { World, Self }
 
     public class Transform : Component
     {
@@ -21,9 +17,7 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
         Transform parentTransform;
 
-        /// <summary>
-        /// Setting the parent keeps the world position, rotation and scale; null detaches.
-        /// </summary>
+        // Setting the parent keeps the world position, rotation and scale; null detaches.
         public Transform parent
         {
             get => parentTransform;
@@ -36,7 +30,7 @@ namespace UnityEngine
                 position = worldPosition;
                 rotation = worldRotation;
                 Vector3 parentScale = value is null ? new Vector3(1, 1, 1) : value.lossyScale;
-                localScale = new Vector3(worldScale.x / parentScale.x, worldScale.y / parentScale.y, worldScale.z / parentScale.z);
+                localScale = Scale(worldScale, new Vector3(1 / parentScale.x, 1 / parentScale.y, 1 / parentScale.z));
             }
         }
 
@@ -52,40 +46,16 @@ namespace UnityEngine
             set => localRotation = parentTransform is null ? value : Q.Inverse(parentTransform.rotation) * value;
         }
 
-        internal Vector3 lossyScale
-        {
-            get
-            {
-                Vector3 p = parentTransform is null ? new Vector3(1, 1, 1) : parentTransform.lossyScale;
-                return new Vector3(p.x * localScale.x, p.y * localScale.y, p.z * localScale.z);
-            }
-        }
+        internal Vector3 lossyScale => parentTransform is null ? localScale : Scale(parentTransform.lossyScale, localScale);
 
-        public Vector3 eulerAngles
-        {
-            get => ToEuler(rotation);
-            set => rotation = FromEuler(value);
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get => ToEuler(localRotation);
-            set => localRotation = FromEuler(value);
-        }
+        public Vector3 eulerAngles { get => ToEuler(rotation); set => rotation = FromEuler(value); }
+        public Vector3 localEulerAngles { get => ToEuler(localRotation); set => localRotation = FromEuler(value); }
 
         public Vector3 up => Turn(rotation, Vector3.up);
         public Vector3 forward => Turn(rotation, Vector3.forward);
         public int childCount => children.Count;
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle)
-        {
-            Rotate(xAngle, yAngle, zAngle, Space.Self);
-        }
+        public Transform GetChild(int index) => children[index];
+        public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(xAngle, yAngle, zAngle, Space.Self);
 
         public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
         {
@@ -100,14 +70,9 @@ namespace UnityEngine
             }
         }
 
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position);
-        }
+        public void LookAt(Transform target) => LookAt(target.position);
 
-        /// <summary>
-        /// Points forward at the target with the world up kept up.
-        /// </summary>
+        // Points forward at the target with the world up kept up.
         public void LookAt(Vector3 worldPosition)
         {
             Vector3 d = (worldPosition - position).normalized;
@@ -118,10 +83,7 @@ namespace UnityEngine
             rotation = FromEuler(new Vector3(-MathF.Asin(d.y) * Mathf.Rad2Deg, MathF.Atan2(d.x, d.z) * Mathf.Rad2Deg, 0));
         }
 
-        public Vector3 TransformDirection(Vector3 direction)
-        {
-            return Turn(rotation, direction);
-        }
+        public Vector3 TransformDirection(Vector3 direction) => Turn(rotation, direction);
 
         internal void Attach(Transform newParent)
         {
@@ -132,16 +94,17 @@ namespace UnityEngine
 
         internal Vector3 TransformPoint(Vector3 point)
         {
-            Vector3 p = localPosition + Turn(localRotation, new Vector3(point.x * localScale.x, point.y * localScale.y, point.z * localScale.z));
+            Vector3 p = localPosition + Turn(localRotation, Scale(point, localScale));
             return parentTransform is null ? p : parentTransform.TransformPoint(p);
         }
 
         internal Vector3 InverseTransformPoint(Vector3 point)
         {
             Vector3 p = parentTransform is null ? point : parentTransform.InverseTransformPoint(point);
-            Vector3 r = Turn(Q.Inverse(localRotation), p - localPosition);
-            return new Vector3(r.x / localScale.x, r.y / localScale.y, r.z / localScale.z);
+            return Scale(Turn(Q.Inverse(localRotation), p - localPosition), new Vector3(1 / localScale.x, 1 / localScale.y, 1 / localScale.z));
         }
+
+        static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 
         internal static Vector3 Turn(Q q, Vector3 v)
         {
@@ -149,18 +112,14 @@ namespace UnityEngine
             return new Vector3(r.X, r.Y, r.Z);
         }
 
-        /// <summary>
-        /// Euler angles in degrees, applied z, then x, then y.
-        /// </summary>
+        // Euler angles in degrees, applied z, then x, then y.
         internal static Q FromEuler(Vector3 e)
         {
             float k = 1 / Mathf.Rad2Deg;
             return Q.CreateFromAxisAngle(N.UnitY, e.y * k) * Q.CreateFromAxisAngle(N.UnitX, e.x * k) * Q.CreateFromAxisAngle(N.UnitZ, e.z * k);
         }
 
-        /// <summary>
-        /// Reads the angles back from the turned axes, each in 0..360.
-        /// </summary>
+        // Reads the angles back from the turned axes, each in 0..360.
         internal static Vector3 ToEuler(Q q)
         {
             Vector3 ax = Turn(q, new Vector3(1, 0, 0));
