@@ -96,10 +96,7 @@ namespace Example
             Host.AimAt(gun.viewCamera, blue.transform.position);
             Host.Hold("Fire1", 25);
             Show("Q, Fire1 on blue with barrel 2");
-            for (int i = 0; i < 1500 && player.playerHealth > 0; i++)
-            {
-                Host.Frames(1);
-            }
+            Host.Until(() => player.playerHealth <= 0);
             Host.Frames(1);
             Show("the enemies reach the player");
             Host.Press(KeyCode.Space);

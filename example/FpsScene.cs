@@ -203,21 +203,21 @@ namespace Example
             Host.Frames(1);
             ShowTurret("start behind the wall");
             Input.SetAxis("Vertical", 1);
-            Until(() => turret.canSee);
+            Host.Until(() => turret.canSee);
             Input.SetAxis("Vertical", 0);
             ShowTurret("walk out into sight");
-            Until(() => turret.currentShot != null);
+            Host.Until(() => turret.currentShot != null);
             ShowTurret("the turret fires");
             GameObject dodged = turret.currentShot;
             Host.Axis("Horizontal", -1, 15);
-            Until(() => dodged.GetComponent<Rigidbody>().velocity == Vector3.zero);
+            Host.Until(() => dodged.GetComponent<Rigidbody>().velocity == Vector3.zero);
             ShowTurret("dodge: the shot reaches the wall");
-            Until(() => player.playerHealth < 5);
+            Host.Until(() => player.playerHealth < 5);
             Host.Frames(1);
             ShowTurret("stand: a shot reaches the player");
             Host.Axis("Horizontal", 1, 15);
             Input.SetAxis("Vertical", -1);
-            Until(() => !turret.canSee);
+            Host.Until(() => !turret.canSee);
             Input.SetAxis("Vertical", 0);
             ShowTurret("back behind the wall");
             Host.Frames(5);
@@ -225,22 +225,11 @@ namespace Example
             Host.Frames(250);
             ShowTurret("5 s later");
             Input.SetAxis("Vertical", 1);
-            Until(() => turret.canSee);
+            Host.Until(() => turret.canSee);
             Input.SetAxis("Vertical", 0);
-            Until(() => player.playerHealth <= 0);
+            Host.Until(() => player.playerHealth <= 0);
             Host.Frames(1);
             ShowTurret("stand in sight until health 0");
-        }
-
-        /// <summary>
-        /// Plays frames until the condition holds, for at most 30 s of game time.
-        /// </summary>
-        static void Until(System.Func<bool> condition)
-        {
-            for (int i = 0; i < 1500 && !condition(); i++)
-            {
-                Host.Frames(1);
-            }
         }
 
         public void PlayGauntlet()

@@ -84,6 +84,17 @@ namespace Example
         }
 
         /// <summary>
+        /// Plays frames until the condition holds, for at most 30 s of game time.
+        /// </summary>
+        public static void Until(Func<bool> condition)
+        {
+            for (int i = 0; i < 1500 && !condition(); i++)
+            {
+                Frames(1);
+            }
+        }
+
+        /// <summary>
         /// Holds a button for some frames, then lets it go.
         /// </summary>
         public static void Hold(string button, int frames)

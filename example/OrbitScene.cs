@@ -133,10 +133,10 @@ namespace Example
             Host.Hold("Fire2", 1);
             Host.Frames(40);
             ShowPlayer("Fire2 glides in");
-            Until(() => player.health == 2);
+            Host.Until(() => player.health == 2);
             Host.Frames(1);
             ShowPlayer("100 energy becomes a life");
-            Until(() => GameObject.FindGameObjectsWithTag("Key").Length > 0);
+            Host.Until(() => GameObject.FindGameObjectsWithTag("Key").Length > 0);
             EngineLoop.Touch(player.gameObject, GameObject.FindGameObjectsWithTag("Key")[0]);
             Host.Frames(1);
             ShowPlayer("an energy booster touches the player");
@@ -152,7 +152,7 @@ namespace Example
             }
             for (int i = 0; i < 100 && Host.Scene() != "4"; i++)
             {
-                Until(() => attacks.electronHolder.childCount > 0);
+                Host.Until(() => attacks.electronHolder.childCount > 0);
                 EngineLoop.Touch(player.gameObject, attacks.electronHolder.GetChild(0).gameObject);
                 for (int frame = 0; frame < 5 && Host.Scene() != "4"; frame++)
                 {
@@ -160,14 +160,6 @@ namespace Example
                 }
             }
             ShowPlayer("electrons take the last lives");
-        }
-
-        static void Until(System.Func<bool> condition)
-        {
-            for (int i = 0; i < 1500 && !condition(); i++)
-            {
-                Host.Frames(1);
-            }
         }
 
         void ShowPlayer(string step)

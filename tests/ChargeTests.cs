@@ -23,10 +23,7 @@ public class ChargeTests
         Host.Frames(1);
         Assert.False(beam.enabled);
 
-        for (int i = 0; i < 1500 && scene.player.playerHealth > 0; i++)
-        {
-            Host.Frames(1);
-        }
+        Host.Until(() => scene.player.playerHealth <= 0);
         Host.Frames(1);
         Assert.Equal(4, SceneManager.loadedIndex);
     }

@@ -124,10 +124,7 @@ public class FpsTests
     {
         bool saw = scene.turret.canSee;
         Input.SetAxis("Vertical", direction);
-        for (int i = 0; i < 500 && scene.turret.canSee == saw; i++)
-        {
-            Host.Frames(1);
-        }
+        Host.Until(() => scene.turret.canSee != saw);
         Input.SetAxis("Vertical", 0);
     }
 

@@ -43,17 +43,11 @@ public class OrbitTests
     {
         OrbitScene scene = OrbitScene.Build();
         Electron2D player = scene.player;
-        while (player.health < 2)
-        {
-            Host.Frames(1);
-        }
+        Host.Until(() => player.health == 2);
         Host.Frames(1);
         Assert.Equal(2, player.lifeCounter.childCount);
 
-        while (GameObject.FindGameObjectsWithTag("Key").Length == 0)
-        {
-            Host.Frames(1);
-        }
+        Host.Until(() => GameObject.FindGameObjectsWithTag("Key").Length > 0);
         float shown = player.displayedEnergy;
         EngineLoop.Touch(player.gameObject, GameObject.FindGameObjectsWithTag("Key")[0]);
         Assert.Equal(shown + 30, player.displayedEnergy);
