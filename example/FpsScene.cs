@@ -218,6 +218,7 @@ namespace Example
             Host.Axis("Horizontal", 1, 15);
             Input.SetAxis("Vertical", -1);
             Host.Until(() => !turret.canSee);
+            Host.Frames(10);
             Input.SetAxis("Vertical", 0);
             ShowTurret("back behind the wall");
             Host.Frames(5);
@@ -226,6 +227,7 @@ namespace Example
             ShowTurret("5 s later");
             Input.SetAxis("Vertical", 1);
             Host.Until(() => turret.canSee);
+            Host.Frames(20);
             Input.SetAxis("Vertical", 0);
             Host.Until(() => player.playerHealth <= 0);
             Host.Frames(1);
