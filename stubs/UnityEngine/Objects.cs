@@ -33,7 +33,8 @@ namespace UnityEngine
         // hierarchy point at the copies.
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
+            // src/ only copies game objects.
+            GameObject source = original as GameObject;
             var map = new Dictionary<Object, Object>();
             source.CopyTree(map, parent, source.name + "(Clone)");
             foreach (Component from in map.Keys.OfType<Component>())

@@ -69,7 +69,6 @@ namespace UnityEngine
 
     public class Collider2D : Component
     {
-        public bool enabled = true;
         public bool isTrigger;
     }
 
