@@ -24,10 +24,11 @@ public class FPSCamera : MonoBehaviour
     // Update is called once per frame
     void LateUpdate()
     {
-        // rotationY is accumulated without a clamp. The clamp is applied only to the displayed
-        // tilt.
+        // rotationY is kept within the range that the tilt clamp below shows, so looking back
+        // responds at once after pushing past a limit.
         rotationY += Input.GetAxis("Mouse Y");
-        rotationY += Input.GetAxis("Horizontal Look");
+        rotationY += Input.GetAxis("Vertical Look");
+        rotationY = Mathf.Clamp(rotationY, -topLimit / mouseSens, -bottomLimit / mouseSens);
 
         transform.position = player.position;
 
@@ -36,8 +37,8 @@ public class FPSCamera : MonoBehaviour
         transform.Rotate(0, Input.GetAxis("Mouse X") * mouseSens, 0, Space.World);
         player.Rotate(0, Input.GetAxis("Mouse X") * mouseSens, 0, Space.Self);
 
-        transform.Rotate(0, Input.GetAxis("Vertical Look") * mouseSens, 0, Space.World);
-        player.Rotate(0, Input.GetAxis("Vertical Look") * mouseSens, 0, Space.Self);
+        transform.Rotate(0, Input.GetAxis("Horizontal Look") * mouseSens, 0, Space.World);
+        player.Rotate(0, Input.GetAxis("Horizontal Look") * mouseSens, 0, Space.Self);
 
         // The tilt is clamped between bottomLimit and topLimit after scaling by mouseSens.
         tiltObj.localEulerAngles = new Vector3(Mathf.Clamp(-rotationY * mouseSens, bottomLimit, topLimit), 0, 0);

@@ -27,15 +27,20 @@ public class FPSMove : MonoBehaviour
     void Update()
     {
         healthSlider.value = playerHealth / maxHealth;
-        // Horizontal input overwrites x and z every frame, while y keeps accumulating gravity.
+        // Horizontal input overwrites x and z every frame, while y accumulates gravity until the
+        // player stands on the ground.
         velocity.z = Input.GetAxis("Vertical") * moveSpeed;
         velocity.x = Input.GetAxis("Horizontal") * moveSpeed;
+        if (controller.isGrounded && velocity.y < 0)
+        {
+            velocity.y = 0;
+        }
         velocity.y += -gravity * Time.deltaTime;
         // TransformDirection is applied to the already-rotated velocity each frame, so the y
         // component is rotated too.
         velocity = transform.TransformDirection(velocity);
 
-        // While controlLock is set, velocity still builds up, but the player does not move.
+        // While controlLock is set, the player does not move.
         if (controlLock == false)
         {
             controller.Move(velocity * Time.deltaTime);

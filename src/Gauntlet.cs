@@ -141,7 +141,11 @@ public class Gauntlet : MonoBehaviour
 
     public void CallShardBack()
     {
-        // A random lost shard is recalled. This throws when no shards are lost.
+        // A random lost shard is recalled; with none lost there is nothing to call back.
+        if (lostShards.Count == 0)
+        {
+            return;
+        }
         int num = Random.Range(0, lostShards.Count);
         lostShards[num].GetComponent<Shard>().comeBack = true;
     }

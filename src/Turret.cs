@@ -48,12 +48,14 @@ public class Turret : MonoBehaviour
                     }
                     else
                     {
-                        // If the ray hits nothing, canSee keeps its value from the previous frame.
                         canSee = false;
                     }
                 }
-                // When canSee is true from an earlier frame with no hit this frame, hit.point
-                // defaults to zero.
+                else
+                {
+                    // A ray that hits nothing sees nothing, so hit.point is only used after a hit.
+                    canSee = false;
+                }
                 if (canSee)
                 {
                     sightReference.transform.position = hit.point;

@@ -26,6 +26,22 @@ public class FpsTests
 
         Host.Axis("Mouse Y", 10, 10);
         Assert.Equal(300, scene.rig.tiltObj.localEulerAngles.x, 2);
+        // Looking back from past the limit tilts at once; the vertical look axis tilts too, and the
+        // horizontal one turns.
+        Host.Axis("Mouse Y", -1, 1);
+        Assert.Equal(302, scene.rig.tiltObj.localEulerAngles.x, 2);
+        Host.Axis("Vertical Look", -1, 1);
+        Assert.Equal(304, scene.rig.tiltObj.localEulerAngles.x, 2);
+        Host.Axis("Horizontal Look", 1, 1);
+        Assert.Equal(92, scene.player.transform.eulerAngles.y, 2);
+
+        // After standing on the ground, walking off starts the fall from rest.
+        scene.player.controller.isGrounded = true;
+        Host.Frames(100);
+        scene.player.controller.isGrounded = false;
+        float height = scene.player.transform.position.y;
+        Host.Frames(1);
+        Assert.True(height - scene.player.transform.position.y < 3 * scene.player.gravity * Time.deltaTime * Time.deltaTime);
     }
 
     [Fact]
@@ -117,6 +133,20 @@ public class FpsTests
         Assert.Equal(5, scene.player.playerHealth);
     }
 
+    [Fact]
+    public void TurretWhoseRayMissesThePlayerUpCloseStopsAiming()
+    {
+        FpsScene scene = FpsScene.Build();
+        scene.player.transform.position = new Vector3(3, 1, 20);
+        Host.Frames(1);
+        Assert.True(scene.turret.canSee);
+        // The player ends the next frame against the barrel, so the ray starts inside it.
+        scene.player.transform.position = new Vector3(1.5f, 1, 20);
+        Host.Frames(1);
+        Assert.False(scene.turret.canSee);
+        Assert.NotEqual(Vector3.zero, scene.turret.sightReference.transform.position);
+    }
+
     /// <summary>
     /// Walks forward (1) or back (-1) until the turret's sight of the player changes.
     /// </summary>
@@ -157,5 +187,17 @@ public class FpsTests
         Assert.Equal(Vector3.zero, fired.rb.velocity);
         Assert.Equal(3, fired.transform.position.z, 0);
         Assert.Equal(7, scene.gauntlet.shardUIReference.childCount);
+    }
+
+    [Fact]
+    public void RecallWithEveryShardInHandKeepsTheRingTurning()
+    {
+        FpsScene scene = FpsScene.Build();
+        scene.shards[7].transform.parent = null;
+        Input.SetButton("Fire2", true);
+        Host.Frames(15);
+        float angle = scene.gauntlet.ammoHolder.transform.localEulerAngles.y;
+        Host.Frames(1);
+        Assert.NotEqual(angle, scene.gauntlet.ammoHolder.transform.localEulerAngles.y);
     }
 }

@@ -64,6 +64,8 @@ namespace UnityEngine
 
     public class CharacterController : Collider
     {
+        // Set by the host, which knows where the floor is.
+        public bool isGrounded;
         public void Move(Vector3 motion) => transform.position += motion;
     }
 
