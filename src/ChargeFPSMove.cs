@@ -28,8 +28,11 @@ public class ChargeFPSMove : MonoBehaviour
     {
         velocity.z = Input.GetAxis("Vertical") * moveSpeed;
         velocity.x = Input.GetAxis("Horizontal") * moveSpeed;
-        // Gravity keeps adding to velocity.y with no ground reset, so the fall speed keeps growing
-        // until the next jump.
+        // On the ground a fall stops, so gravity builds up again only once the player leaves it.
+        if (controller.isGrounded && velocity.y < 0)
+        {
+            velocity.y = 0;
+        }
         velocity.y += -gravity * Time.deltaTime;
         // The stored velocity is replaced by its world-space form, so velocity.y carries into the
         // next frame after that conversion.

@@ -62,4 +62,16 @@ public class ChargeTests
         Host.Hold("Fire1", 10);
         Assert.True(scene.blue.thisAgent.speed > 0.5f);
     }
+
+    [Fact]
+    public void FallStartsFromRestAfterStandingOnTheGround()
+    {
+        ChargeScene scene = ChargeScene.Build();
+        scene.player.controller.isGrounded = true;
+        Host.Frames(100);
+        scene.player.controller.isGrounded = false;
+        float height = scene.player.transform.position.y;
+        Host.Frames(1);
+        Assert.True(height - scene.player.transform.position.y < 3 * scene.player.gravity * Time.deltaTime * Time.deltaTime);
+    }
 }
