@@ -17,7 +17,7 @@ public class CameraShaker : MonoBehaviour
             float x = Random.Range(-shakeRange, shakeRange) * magnitude * (1 - elapsed / duration);
             float y = Random.Range(-shakeRange, shakeRange) * magnitude * (1 - elapsed / duration);
 
-            transform.localPosition = new Vector3(x, y, originalPos.z);
+            transform.localPosition = new Vector3(originalPos.x + x, originalPos.y + y, originalPos.z);
 
             elapsed += Time.deltaTime;
 

@@ -62,9 +62,10 @@ public class Electron2D : MonoBehaviour
         if (Input.GetButtonDown("Fire1") && shiftCost <= energy)
         {
             SwitchOrbital(1);
-            // The glide starts from the current distance, so a click in the middle of a glide
-            // carries on smoothly from where the player is.
+            // The glide starts again from the current distance, so a click in the middle of a
+            // glide carries on smoothly from where the player is.
             clickDist = distanceFromTarget;
+            lerpTimer = 0;
             // Glide time scales with the gap: lerpLimitBase 0.5 and a gap of 2 units gives 1
             // second.
             lerpLimit = lerpLimitBase * Mathf.Abs(targetRadius - clickDist);
@@ -74,6 +75,7 @@ public class Electron2D : MonoBehaviour
         {
             SwitchOrbital(-1);
             clickDist = distanceFromTarget;
+            lerpTimer = 0;
             lerpLimit = lerpLimitBase * Mathf.Abs(targetRadius - clickDist);
         }
 
@@ -91,9 +93,8 @@ public class Electron2D : MonoBehaviour
             // With a gap of zero lerpLimit is zero and this divides by zero.
             lerpPercent = lerpTimer / lerpLimit;
 
-            // Sin of the progress eases the glide; at lerpPercent 1 it reaches only about 0.84,
-            // and the snap in the else branch covers the rest on the next frame.
-            distanceFromTarget = Mathf.Lerp(clickDist, targetRadius, Mathf.Sin(lerpPercent));
+            // Sin over a quarter turn eases the glide, reaching 1 as lerpPercent reaches 1.
+            distanceFromTarget = Mathf.Lerp(clickDist, targetRadius, Mathf.Sin(lerpPercent * Mathf.PI / 2));
 
         }
         else
@@ -160,8 +161,8 @@ public class Electron2D : MonoBehaviour
         Debug.Log("Hit something");
 
         // Enemy and Key both need an EffectorPart; only an enemy hit shakes the camera and plays
-        // the damage animation.
-        if (other.gameObject.CompareTag("Enemy"))
+        // the damage animation, and it counts only while the player is vulnerable.
+        if (other.gameObject.CompareTag("Enemy") && vulnerable)
         {
             Debug.Log("Hit enemy");
 

@@ -36,6 +36,13 @@ public class OrbitTests
         Host.Hold("Fire2", 1);
         Host.Frames(40);
         Assert.Equal(4, player.distanceFromTarget);
+
+        // A click in the middle of a glide carries on from where the player is.
+        Host.Hold("Fire2", 1);
+        Host.Frames(10);
+        float distance = player.distanceFromTarget;
+        Host.Hold("Fire2", 1);
+        Assert.InRange(distance - player.distanceFromTarget, 0, 0.1f);
     }
 
     [Fact]
@@ -56,6 +63,8 @@ public class OrbitTests
         Host.Frames(2);
         Assert.Equal(1, player.health);
         Assert.False(player.vulnerable);
+        EngineLoop.Touch(player.gameObject, scene.attacks.electronHolder.GetChild(0).gameObject);
+        Assert.Equal(1, player.health);
         Assert.NotEqual(new Vector3(0, 0, -10), scene.shaker.transform.localPosition);
         Host.Frames(20);
         Assert.True(player.vulnerable);

@@ -70,6 +70,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float Rad2Deg = 180f / MathF.PI;
+        public const float PI = MathF.PI;
         public const float Infinity = float.PositiveInfinity;
 
         public static float Round(float f) => MathF.Round(f);
