@@ -10,6 +10,7 @@ public class BallControl : MonoBehaviour
     public bool isRunning;
     public float jumpForce;
     public bool jumpAble;
+    bool jumpPressed;
 
     [Space]
     [Header("Smoothing Variables")]
@@ -33,6 +34,16 @@ public class BallControl : MonoBehaviour
     public void Start()
     {
         
+    }
+
+    private void Update()
+    {
+        // A press is read every frame and kept for the next physics step, which may not run on
+        // the frame of the press.
+        if (Input.GetKeyDown(KeyCode.Space))
+        {
+            jumpPressed = true;
+        }
     }
 
     private void FixedUpdate()
@@ -60,13 +71,13 @@ public class BallControl : MonoBehaviour
             moveSpeed = 0;
         }
 
-        // GetKeyDown is read inside FixedUpdate, so a press that lands on a frame with no physics
-        // step is lost.
-        if (Input.GetKeyDown(KeyCode.Space) && jumpAble == true)
+        // A press while the jump is not armed is dropped.
+        if (jumpPressed && jumpAble == true)
         {
             rb.AddForce(parentObj.transform.up * jumpForce, ForceMode.Acceleration);
             jumpAble = false;
         }
+        jumpPressed = false;
     }
 
     public void OnCollisionEnter(Collision collision)

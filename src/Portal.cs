@@ -14,8 +14,8 @@ public class Portal : MonoBehaviour
     {
         useTimer += Time.deltaTime;
         
-        // After a use both portals of a pair are locked out until their own timers pass useRate;
-        // since the timer never stops, the wait can be shorter than useRate.
+        // After a use both portals of a pair are locked out until their timers, restarted by the
+        // use, pass useRate.
         if (useTimer > useRate)
         {
             useable = true;
@@ -33,6 +33,8 @@ public class Portal : MonoBehaviour
             collision.transform.parent = null;
             useable = false;
             exitPortal.useable = false;
+            useTimer = 0;
+            exitPortal.useTimer = 0;
         }
     }
     public void OnTriggerEnter2D(Collider2D collision)
@@ -43,6 +45,8 @@ public class Portal : MonoBehaviour
             collision.transform.parent = null;
             useable = false;
             exitPortal.useable = false;
+            useTimer = 0;
+            exitPortal.useTimer = 0;
         }
     }
 }
