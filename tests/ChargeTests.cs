@@ -67,11 +67,7 @@ public class ChargeTests
     public void FallStartsFromRestAfterStandingOnTheGround()
     {
         ChargeScene scene = ChargeScene.Build();
-        scene.player.controller.isGrounded = true;
-        Host.Frames(100);
-        scene.player.controller.isGrounded = false;
-        float height = scene.player.transform.position.y;
-        Host.Frames(1);
-        Assert.True(height - scene.player.transform.position.y < 3 * scene.player.gravity * Time.deltaTime * Time.deltaTime);
+        float drop = FpsTests.DropAfterTheGround(scene.player.controller);
+        Assert.True(drop < 3 * scene.player.gravity * Time.deltaTime * Time.deltaTime);
     }
 }

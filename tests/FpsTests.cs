@@ -36,12 +36,20 @@ public class FpsTests
         Assert.Equal(92, scene.player.transform.eulerAngles.y, 2);
 
         // After standing on the ground, walking off starts the fall from rest.
-        scene.player.controller.isGrounded = true;
+        Assert.True(DropAfterTheGround(scene.player.controller) < 3 * scene.player.gravity * Time.deltaTime * Time.deltaTime);
+    }
+
+    /// <summary>
+    /// Stands the player on the ground for 2 s, then returns its drop in the first frame off it.
+    /// </summary>
+    public static float DropAfterTheGround(CharacterController controller)
+    {
+        controller.isGrounded = true;
         Host.Frames(100);
-        scene.player.controller.isGrounded = false;
-        float height = scene.player.transform.position.y;
+        controller.isGrounded = false;
+        float height = controller.transform.position.y;
         Host.Frames(1);
-        Assert.True(height - scene.player.transform.position.y < 3 * scene.player.gravity * Time.deltaTime * Time.deltaTime);
+        return height - controller.transform.position.y;
     }
 
     [Fact]
