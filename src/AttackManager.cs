@@ -91,12 +91,12 @@ public class AttackManager : MonoBehaviour
 
     public void SpawnEffector(GameObject toSpawn, Transform holder)
     {
-        GameObject yes = Instantiate(toSpawn, holder);
+        GameObject newEffector = Instantiate(toSpawn, holder);
         // The size value runs from 1 to 5 (0 only when value is exactly 0) and sets the distance
         // along -up.
         int sizeDecision = (int)Mathf.Round(UnityEngine.Random.value * 4 + 0.5f);
         // The world position is measured from the origin, not from the holder.
-        yes.transform.position = Vector3.zero - transform.up * sizeDecision;
+        newEffector.transform.position = Vector3.zero - transform.up * sizeDecision;
     }
 
     public void YeetElectron()
